@@ -29,6 +29,8 @@ public class PoolakeyExample : MonoBehaviour
 
         PaymentConfiguration paymentConfiguration = new PaymentConfiguration(securityCheck);
         payment = new Payment(paymentConfiguration);
+        shopItems = new Dictionary<string, ShopItem>();
+        products.ForEach(product => shopItems[product.id] = product.shopItem);
         // Version of Plugin
         Log("Poolakey Plugin Version: " + payment.version);
         // Connect is async void and returns at its first await, so the panels below are hidden
@@ -333,4 +335,5 @@ public class PoolakeyExample : MonoBehaviour
 public class Product
 {
     public string id;
+    public ShopItem shopItem;
 }
