@@ -39,7 +39,6 @@ public class LevelScene
         Host.Set(ball, "audiosoures2", camera.AddComponent<AudioSource>());
         Host.Set(ball, "audioclips", clips);
         Host.Set(ball, "BallColider", ballCollider);
-        Host.Set(ball, "ball", ballObject);
         Host.Set(ball, "Level_num", levelNum);
         Host.Set(ball, "ScoreWin", scoreWin);
         Host.Set(ball, "Rotate_Speed", 100);

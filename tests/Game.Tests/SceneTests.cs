@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -198,5 +199,17 @@ public class SceneTests : StandInTest
         Assert.Equal(4, PlayerPrefs.GetInt("LevelPassed"));
         Play(2.1f);
         Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void TheExampleScoresBothGoalsAndWins()
+    {
+        var console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        typeof(LevelScene).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+        Console.SetOut(console);
+        Assert.Contains("Goal label: 2 : ﻞﮔ", output.ToString());
+        Assert.Contains("Winner: open", output.ToString());
     }
 }
