@@ -6,6 +6,12 @@ using Xunit;
 
 public class LevelTests : StandInTest
 {
+    static void RollIntoKeeper(LevelScene scene)
+    {
+        LevelScene.Keeper(Z(scene.ball) + 2);
+        Play(1);
+    }
+
     [Theory]
     [InlineData(0, 3f)]
     [InlineData(1, 6f)]
@@ -136,8 +142,7 @@ public class LevelTests : StandInTest
         PlayerPrefs.SetInt("Heart", 5);
         var scene = Level();
         scene.ball.score = 3;
-        LevelScene.Keeper(Z(scene.ball) + 2);
-        Play(1);
+        RollIntoKeeper(scene);
         float stoppedAt = Z(scene.ball);
         Assert.True(scene.panels["Lose_Continue"].activeSelf);
         Assert.Equal("-1", scene.texts["Heart_Lose_Continue_Text"].text);
@@ -163,8 +168,7 @@ public class LevelTests : StandInTest
     {
         var scene = Level();
         scene.ball.score = score;
-        LevelScene.Keeper(Z(scene.ball) + 2);
-        Play(1);
+        RollIntoKeeper(scene);
         Assert.Equal(cost, scene.texts["Heart_Lose_Continue_Text"].text);
     }
 
@@ -174,8 +178,8 @@ public class LevelTests : StandInTest
         PlayerPrefs.SetInt("Heart", 4);
         PlayerPrefs.SetInt("Minute_1", 500);
         var scene = Level();
-        LevelScene.Keeper(Z(scene.ball) + 2);
-        Play(4.1f);
+        RollIntoKeeper(scene);
+        Play(3.1f);
         Assert.Equal(3, PlayerPrefs.GetInt("Heart"));
         Assert.Equal(515, PlayerPrefs.GetInt("Minute_2"));
     }
@@ -185,8 +189,8 @@ public class LevelTests : StandInTest
     {
         PlayerPrefs.SetInt("Heart", 5);
         var scene = Level(47, 5);
-        LevelScene.Keeper(Z(scene.ball) + 2);
-        Play(4.1f);
+        RollIntoKeeper(scene);
+        Play(3.1f);
         Assert.True(scene.panels["gameoverpanel"].activeSelf);
         Assert.Equal(5, PlayerPrefs.GetInt("Heart"));
     }
@@ -197,8 +201,7 @@ public class LevelTests : StandInTest
         PlayerPrefs.SetInt("Heart", 5);
         var scene = Level();
         scene.ball.score = 10;
-        LevelScene.Keeper(Z(scene.ball) + 2);
-        Play(1);
+        RollIntoKeeper(scene);
         scene.ball.Lose_Continue_Button_Select();
 
         Assert.Equal(3, PlayerPrefs.GetInt("Heart"));
@@ -219,8 +222,7 @@ public class LevelTests : StandInTest
         PlayerPrefs.SetInt("Heart", 1);
         var scene = Level();
         scene.ball.score = 10;
-        LevelScene.Keeper(Z(scene.ball) + 2);
-        Play(1);
+        RollIntoKeeper(scene);
         scene.ball.Lose_Continue_Button_Select();
         Assert.Equal(1, PlayerPrefs.GetInt("Heart"));
         Assert.True(scene.panels["Lose_Continue"].activeSelf);
@@ -232,8 +234,7 @@ public class LevelTests : StandInTest
     public void TheFirstLevelContinuesForFree()
     {
         var scene = Level(47, 5);
-        LevelScene.Keeper(Z(scene.ball) + 2);
-        Play(1);
+        RollIntoKeeper(scene);
         scene.ball.Lose_Continue_Button_Select_First_Level();
         Play(3.1f);
         Assert.Equal(0, PlayerPrefs.GetInt("Heart"));
