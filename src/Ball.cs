@@ -260,13 +260,14 @@ public class Ball : MonoBehaviour
 
 
 
-            // The speed rises per frame and is not scaled by deltaTime, so the rate depends on
-            // frame rate. At 60 fps, going from 3 to 20 takes about 1700 frames, roughly 28 s.
-            if (speed <= 20f) speed += 0.01f;
-            else if (speed <= 30f) speed += 0.002f;
-            else if (speed <= 40f) speed += 0.001f;
-            else if (speed <= 50f) speed += 0.0005f;
-            else speed += 0.0001f;
+            // The speed rises per frame, scaled by timeScale so it holds while time is slowed, and
+            // the rate depends on frame rate. At 60 fps, going from 3 to 20 takes about 1700
+            // frames, roughly 28 s.
+            if (speed <= 20f) speed += 0.01f * Time.timeScale;
+            else if (speed <= 30f) speed += 0.002f * Time.timeScale;
+            else if (speed <= 40f) speed += 0.001f * Time.timeScale;
+            else if (speed <= 50f) speed += 0.0005f * Time.timeScale;
+            else speed += 0.0001f * Time.timeScale;
 
 
             // Above level 20 the wider bounds apply. Crossing 10.5 or -10.4 snaps the ball back to
@@ -559,9 +560,9 @@ public class Ball : MonoBehaviour
     {
 
 
-        // One heart is charged per run. Only a bought continue resets this flag to 0, so a later
-        // crash in the same run can charge again.
-        if (HeartDecreasing == 0)
+        // One heart is charged per run, and none when no heart is left. Only a bought continue
+        // resets this flag to 0, so a later crash in the same run can charge again.
+        if (HeartDecreasing == 0 && PlayerPrefs.GetInt("Heart") > 0)
         {
 
             PlayerPrefs.SetInt("Heart", PlayerPrefs.GetInt("Heart") - 1);

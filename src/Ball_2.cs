@@ -61,27 +61,28 @@ public class Ball_2 : MonoBehaviour {
             balltransform.Rotate(Vector3.right * 100 * speed * Time.deltaTime, Space.World);
 
 
-            // Speed grows per frame in shrinking steps, so the ramp depends on frame rate. From 3,
-            // reaching 20 takes 1700 frames; 20 to 30 takes another 5000.
+            // Speed grows per frame in shrinking steps, scaled by timeScale so it holds while time
+            // is slowed, and the ramp depends on frame rate. From 3, reaching 20 takes 1700
+            // frames; 20 to 30 takes another 5000.
             if (speed <= 20)
             {
-                speed = speed + 0.01f;
+                speed = speed + 0.01f * Time.timeScale;
             }
             else if (speed <= 30)
             {
-                speed = speed + 0.002f;
+                speed = speed + 0.002f * Time.timeScale;
             }
             else if (speed <= 40)
             {
-                speed = speed + 0.001f;
+                speed = speed + 0.001f * Time.timeScale;
             }
             else if (speed <= 50)
             {
-                speed = speed + 0.0005f;
+                speed = speed + 0.0005f * Time.timeScale;
             }
             else
             {
-                speed = speed + 0.0001f;
+                speed = speed + 0.0001f * Time.timeScale;
             }
         }
         

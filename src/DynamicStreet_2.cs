@@ -21,23 +21,23 @@ public class DynamicStreet_2 : MonoBehaviour
         // Same banded per-frame ramp as Ball_2's speed.
         if (speed <= 20)
         {
-            speed = speed + 0.01f;
+            speed = speed + 0.01f * Time.timeScale;
         }
         else if (speed <= 30)
         {
-            speed = speed + 0.002f;
+            speed = speed + 0.002f * Time.timeScale;
         }
         else if (speed <= 40)
         {
-            speed = speed + 0.001f;
+            speed = speed + 0.001f * Time.timeScale;
         }
         else if (speed <= 50)
         {
-            speed = speed + 0.0005f;
+            speed = speed + 0.0005f * Time.timeScale;
         }
         else
         {
-            speed = speed + 0.0001f;
+            speed = speed + 0.0001f * Time.timeScale;
         }
     }
     private void OnCollisionEnter(Collision collision)

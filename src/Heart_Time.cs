@@ -59,8 +59,8 @@ public class Heart_Time : MonoBehaviour
 
         PresentDay = System.DateTime.Now.Day;
 
-        // A newer day-of-month than the saved StartDay refills to 5 and clears every deadline.
-        if (Heart < 5 && PresentDay > PlayerPrefs.GetInt("StartDay"))
+        // A day-of-month other than the saved StartDay refills to 5 and clears every deadline.
+        if (Heart < 5 && PresentDay != PlayerPrefs.GetInt("StartDay"))
         {
             PlayerPrefs.SetInt("Heart", 5);
             PlayerPrefs.SetInt("TimeSet", 0);
@@ -88,8 +88,9 @@ public class Heart_Time : MonoBehaviour
                 PlayerPrefs.SetInt("TimeSet", 0);
             }
 
-            // Minute of the day, 0..1439. For example, 14:35 gives 875.
-            Present = System.DateTime.Now.Hour * 60 + System.DateTime.Now.Minute;
+            // Minute of the day, 0..1439, plus 1440 once the day differs from StartDay, so deadlines
+            // set late on StartDay past 1439 still fall due. For example, 14:35 gives 875.
+            Present = System.DateTime.Now.Hour * 60 + System.DateTime.Now.Minute + (System.DateTime.Now.Day != PlayerPrefs.GetInt("StartDay") ? 1440 : 0);
 
             // Each passed deadline adds one life and is zeroed so it counts only once. After a
             // long absence, several can fire in the same frame.
@@ -124,7 +125,7 @@ public class Heart_Time : MonoBehaviour
                 PlayerPrefs.SetInt("Minute_5", 0);
             }
 
-            
+            Heart = PlayerPrefs.GetInt("Heart");
             // Cleared deadlines are 0 and fail this test for any Present above 0, so the first
             // pending one is shown. If none match, MinutesRemaining keeps its previous value.
             if (Present <= PlayerPrefs.GetInt("Minute_1"))

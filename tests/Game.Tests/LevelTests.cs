@@ -198,13 +198,13 @@ public class LevelTests : StandInTest
     [Fact]
     public void ContinuingPaysTheCostAndRollsOnWithTheColliderOffFor3Seconds()
     {
-        PlayerPrefs.SetInt("Heart", 5);
+        PlayerPrefs.SetInt("Heart", 2);
         var scene = Level();
         scene.ball.score = 10;
         RollIntoKeeper(scene);
         scene.ball.Lose_Continue_Button_Select();
 
-        Assert.Equal(3, PlayerPrefs.GetInt("Heart"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Heart"));
         Assert.Equal(PlayerPrefs.GetInt("StartTime") + 15, PlayerPrefs.GetInt("Minute_1"));
         Assert.Equal(PlayerPrefs.GetInt("Minute_1") + 15, PlayerPrefs.GetInt("Minute_2"));
         Assert.False(scene.panels["Lose_Continue"].activeSelf);
@@ -214,6 +214,11 @@ public class LevelTests : StandInTest
         Assert.True(Z(scene.ball) > continuedAt + 5);
         Assert.True(scene.ballCollider.enabled);
         Assert.False(scene.panels["gameoverpanel"].activeSelf);
+
+        RollIntoKeeper(scene);
+        Play(3.1f);
+        Assert.True(scene.panels["gameoverpanel"].activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("Heart"));
     }
 
     [Fact]
@@ -245,9 +250,12 @@ public class LevelTests : StandInTest
     public void PauseSlowsTimeAndResumeRestoresIt()
     {
         var scene = Level();
+        float speed = (float)Private(scene.ball, "speed");
         scene.ball.Pause();
         Assert.True(scene.panels["pausemenu"].activeSelf);
         Assert.Equal(0.001f, Time.timeScale);
+        Play(1);
+        Assert.Equal(speed, (float)Private(scene.ball, "speed"), 2);
         scene.ball.Resume();
         Assert.False(scene.panels["pausemenu"].activeSelf);
         Assert.Equal(1f, Time.timeScale);

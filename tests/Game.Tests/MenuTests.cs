@@ -70,17 +70,33 @@ public class MenuTests : StandInTest
         Assert.Equal(hearts == 5 ? 0 : 2000, PlayerPrefs.GetInt("Minute_1"));
     }
 
-    [Fact]
-    public void UpdateAddsALifePerPassedSlotAndCountsDownToTheNext()
+    [Theory]
+    [InlineData(2, "^12:[0-5][0-9]$")]
+    [InlineData(4, "^ﻞﻣﺎﮐ$")]
+    public void UpdateAddsALifePerPassedSlotAndCountsDownToTheNext(int stored, string shown)
     {
         PlayerPrefs.SetInt("StartDay", DateTime.Now.Day);
         PlayerPrefs.SetInt("Minute_1", Present - 1);
         PlayerPrefs.SetInt("Minute_2", Present + 12);
-        var (_, time, count) = Hearts(2);
+        var (_, time, count) = Hearts(stored);
         Play(2 * Frame);
-        Assert.Equal(3, PlayerPrefs.GetInt("Heart"));
+        Assert.Equal(stored + 1, PlayerPrefs.GetInt("Heart"));
         Assert.Equal(0, PlayerPrefs.GetInt("Minute_1"));
-        Assert.Equal("3", count.text);
+        Assert.Equal((stored + 1).ToString(), count.text);
+        Assert.Matches(shown, time.text);
+    }
+
+    [Fact]
+    public void SlotsSetLateYesterdayPastTheDaysLastMinuteFireAfterMidnight()
+    {
+        PlayerPrefs.SetInt("StartDay", DateTime.Now.Day);
+        var (_, time, _) = Hearts(2);
+        Host.Step(Frame);
+        PlayerPrefs.SetInt("StartDay", DateTime.Now.AddDays(-1).Day);
+        PlayerPrefs.SetInt("Minute_1", 1440 + Present - 1);
+        PlayerPrefs.SetInt("Minute_2", 1440 + Present + 12);
+        Host.Step(Frame);
+        Assert.Equal(3, PlayerPrefs.GetInt("Heart"));
         Assert.Matches("^12:[0-5][0-9]$", time.text);
     }
 

@@ -69,8 +69,11 @@ public class SceneTests : StandInTest
     {
         SceneManager.LoadScene(5);
         var ball = OlderLevel(new AudioClip[2]);
+        float speed = (float)Private(ball, "speed");
         ball.Pause();
         Assert.Equal(0.001f, Time.timeScale);
+        Play(1);
+        Assert.Equal(speed, (float)Private(ball, "speed"), 2);
         ball.Resume();
         Assert.False(Get(ball, "pausemenu").activeSelf);
         Assert.Equal(1f, Time.timeScale);
@@ -162,6 +165,9 @@ public class SceneTests : StandInTest
         Host.Step(Frame);
         Assert.InRange(Spawned().Length, 1, 29);
         Assert.DoesNotContain(Spawned(), o => o.name == "C(Clone)");
+        Assert.Equal(7.01f, street.speed, 4);
+        Time.timeScale = 0.001f;
+        Host.Step(Frame);
         Assert.Equal(7.01f, street.speed, 4);
 
         camera.transform.position = new Vector3(0, 0, 0);
