@@ -76,7 +76,7 @@ public class End_Scene : MonoBehaviour
         }
         else if (PlayerPrefs.GetInt("Myket") == 1)
         {
-            string string1 = "myket://comment?id=com.dravalio.majidaghayegoal";
+            string url = "myket://comment?id=com.dravalio.majidaghayegoal";
 
             try
             {
@@ -86,7 +86,7 @@ public class End_Scene : MonoBehaviour
                 // This branch sets no package, so any app registered for the URI scheme may handle
                 // it.
                 intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_VIEW"));
-                intentObject.Call<AndroidJavaObject>("setData", uriClass.CallStatic<AndroidJavaObject>("parse", string1));
+                intentObject.Call<AndroidJavaObject>("setData", uriClass.CallStatic<AndroidJavaObject>("parse", url));
 
                 AndroidJavaObject currentActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
                 currentActivity.Call("startActivity", intentObject);
