@@ -126,16 +126,16 @@ public class Ball_2 : MonoBehaviour {
 	}
 	public void Resume(){
 		pausemenu.SetActive (false);
-		Time.timeScale = (float)1;
+		Time.timeScale = 1f;
 	}
 
 	public void start(){
 		Start_UI.SetActive(false);
-		Time.timeScale = (float)1;
+		Time.timeScale = 1f;
 	}
 
 	public void Home () {
-		Time.timeScale = (float)1;
+		Time.timeScale = 1f;
 		// Assumes the menu is the scene just before this one in the build order.
 		SceneManager.LoadScene (SceneManager.GetActiveScene().buildIndex -1);
 	}
