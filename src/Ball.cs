@@ -135,11 +135,8 @@ public class Ball : MonoBehaviour
 
         BI = SceneManager.GetActiveScene().buildIndex;
 
-        string LoseRandom = LoseRandomWord();
-        string WinRandom = WinRandomWord();
-
-        LoseText.text = LoseRandom;
-        WinText.text = WinRandom;
+        LoseText.text = LoseRandomWord();
+        WinText.text = WinRandomWord();
 
         HeartDecreasing = 0;
 
@@ -654,7 +651,7 @@ public class Ball : MonoBehaviour
     /// unscheduled and is filled first, so the chain has no gaps. A slot that was set is never 0,
     /// because it is at least StartTime + 15. The parameter is not read.
     /// </summary>
-    private void HeartDecreasing_2(int i)
+    private void HeartDecreasing_2(int heartCost)
     {
 
 
